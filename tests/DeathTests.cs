@@ -16,7 +16,7 @@ public class DeathTests : Play
         Game(2);
         Run("1");
         GameEntity player = Entity(0);
-        while (Lives.lives[0] == 3)
+        for (int frame = 0; frame < 100 && Lives.lives[0] == 3; frame++)
         {
             Run("1 P0Fire1");
         }
