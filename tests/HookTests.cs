@@ -29,6 +29,7 @@ public class HookTests : Play
         LineRenderer chain = SceneManager.objects.Select(o => o.GetComponent<LineRenderer>()).Single(l => l != null && l.enabled);
         Near(attach + block.position - b0, chain.positions[0]);
         Near(player.position - 3 * fall, chain.positions[1]);
+        Assert.Equal(10, chain.startWidth);
         Run("1");
         Assert.False(chain.enabled);
     }
