@@ -42,9 +42,10 @@ public class Crosshair : MonoBehaviour
     void CalculateRect()
     {
         // Centres the texture inside the camera's pixel rect. A 800x600 viewport at x offset 800
-        // gives a left edge of (800-6)/2+800 = 1197.
+        // gives a left edge of (800-6)/2+800 = 1197. GUI y counts from the top of the screen, and
+        // pixelRect y from the bottom.
         m_CrosshairRect = new Rect((lastKnownCameraViewportSize.x - m_CrosshairTex.width) / 2 + myCamera.pixelRect.x,
-                                    (lastKnownCameraViewportSize.y - m_CrosshairTex.height) / 2 + myCamera.pixelRect.y,
+                                    Screen.height - myCamera.pixelRect.y - (lastKnownCameraViewportSize.y + m_CrosshairTex.height) / 2,
                                     (float)m_CrosshairTex.width,
                                    (float)m_CrosshairTex.height);
     }

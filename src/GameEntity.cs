@@ -55,6 +55,7 @@ public class GameEntity : MonoBehaviour, IHookEntity{
             if (Time.timeSinceLevelLoad - destroy3SecondsFrom > 3.0f)
             {
                 Debug.Log("Its been 3 seconds??");
+                shouldDestroyIn3Seconds = false;
 
                 if ((livesuiScript.lives[myIndex]) > 0)
                 {

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -9,6 +10,14 @@ public class DeathTests : Play
     static void Drop(int index) => Entity(index).transform.position = GameObject.Find("Floor").transform.position;
 
     static int Count(string name) => SceneManager.objects.Count(o => o.name == name);
+
+    /// <summary>Runs a player's FixedUpdate once more each frame, as Unity does when a frame takes two fixed steps.</summary>
+    class SecondFixedStep : MonoBehaviour
+    {
+        internal GameEntity entity;
+
+        void FixedUpdate() => typeof(GameEntity).GetMethod("FixedUpdate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entity, null);
+    }
 
     [Fact]
     public void APlayerDiesOnceOnTouchingTheBlockOrAnotherPlayer()
@@ -41,6 +50,7 @@ public class DeathTests : Play
         Drop(2);
         Run("149");
         Assert.Same(dead, Entity(1));
+        new GameObject().AddComponent<SecondFixedStep>().entity = dead;
         Run("5");
 
         GameEntity back = Entity(1);

@@ -34,7 +34,7 @@ public class MatchTests : Play
         {
             Rect viewport = Entity(i).cameraGameObject.GetComponent<Camera>().pixelRect;
             Assert.Equal(viewport.x + viewport.width / 2, Screen.drawn[i].x + 3);
-            Assert.Equal(viewport.y + viewport.height / 2, Screen.drawn[i].y + 3);
+            Assert.Equal(Screen.height - viewport.y - viewport.height / 2, Screen.drawn[i].y + 3);
         }
         Assert.Equal(1197, Screen.drawn[2].x);
     }
