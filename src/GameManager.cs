@@ -23,9 +23,6 @@ public class GameManager: MonoBehaviour {
     public Vector3 SpawnLocationOffset = new Vector3(-5.0f, 0.0f, 5.0f);
 
     void Awake() {
-		//Set position variables
-		Vector3 spawnLocation = new Vector3 ();
-
         bgMusicAudioClip = Resources.Load<AudioClip>("Audio/Death by Teddy Bear");
         
         // All players are created in Awake, so they exist before any Start runs.
@@ -35,8 +32,8 @@ public class GameManager: MonoBehaviour {
         }
 
         //Add an audio listener to the gameobject this script is attached to
-        base.gameObject.AddComponent<AudioListener>();
-        AudioSource audioSource = base.gameObject.AddComponent <AudioSource>();
+        gameObject.AddComponent<AudioListener>();
+        AudioSource audioSource = gameObject.AddComponent <AudioSource>();
         //Set the BG Music audio clip to loop
         audioSource.loop = true;
         audioSource.clip = bgMusicAudioClip;
@@ -84,23 +81,22 @@ public class GameManager: MonoBehaviour {
         // Spawns with gravity off. PlayerController turns it on the first time a hook is tried.
         gameEntityInstance.GetComponent<Rigidbody>().useGravity = false;
 
-        // x becomes the viewport height and y the width. Two players get stacked full-width
-        // halves. Three or four players get quarters: index 0 top-left, 1 bottom-left, 2
-        // bottom-right, 3 top-right.
-        float x = 1.0f;
-        float y = 1.0f;
+        // Two players get stacked full-width halves. Three or four players get quarters: index 0
+        // top-left, 1 bottom-left, 2 bottom-right, 3 top-right.
+        float height = 1.0f;
+        float width = 1.0f;
 
         float rectx = 0.0f;
         float recty = 0.0f;
 
         if (gameEntitiesToSpawn > 1)
         {
-            x = 0.5f;
+            height = 0.5f;
         }
 
         if (gameEntitiesToSpawn > 2)
         {
-            y = 0.5f;
+            width = 0.5f;
         }
 
         if (i > 1)
@@ -125,8 +121,8 @@ public class GameManager: MonoBehaviour {
             recty = 0.5f;
         }
 
-        Debug.Log("x: " + rectx + " y: " + recty + " width: " + y + " height: " + x);
-        cameraComponent.rect = new Rect(rectx, recty, y, x);
+        Debug.Log("x: " + rectx + " y: " + recty + " width: " + width + " height: " + height);
+        cameraComponent.rect = new Rect(rectx, recty, width, height);
         // Respawns are added as new entries, so this list only grows. A respawned player keeps its
         // index, so it keeps the same viewport and inputs.
         gameEntities.Add(gameEntityScript);
