@@ -46,8 +46,8 @@ public class Crosshair : MonoBehaviour
         // pixelRect y from the bottom.
         m_CrosshairRect = new Rect((lastKnownCameraViewportSize.x - m_CrosshairTex.width) / 2 + myCamera.pixelRect.x,
                                     Screen.height - myCamera.pixelRect.y - (lastKnownCameraViewportSize.y + m_CrosshairTex.height) / 2,
-                                    (float)m_CrosshairTex.width,
-                                   (float)m_CrosshairTex.height);
+                                    m_CrosshairTex.width,
+                                   m_CrosshairTex.height);
     }
 
     void OnGUI()

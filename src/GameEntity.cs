@@ -95,8 +95,7 @@ public class GameEntity : MonoBehaviour, IHookEntity{
     /// </summary>
     void UpdateFacing()
     {
-        Vector3 u = Vector3.up;
-        Vector3 right = Vector3.Cross(facing_, u);
+        Vector3 right = Vector3.Cross(facing_, Vector3.up);
         Vector3 up = Vector3.Cross(facing_, right);
 
         //turning

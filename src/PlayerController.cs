@@ -173,7 +173,7 @@ public class PlayerController : MonoBehaviour {
     {
         // One end sits at the attach point in world space and the other at this player.
         Vector3[] positions = new[] { hook.targetPosition_ + hook.target_.GetPosition(), transform.position };
-        chainMaterial.SetTextureScale("_MainTex", (new Vector2(1,1)));
+        chainMaterial.SetTextureScale("_MainTex", Vector2.one);
         hook.lineRenderer.material = chainMaterial;
         hook.lineRenderer.SetPositions(positions);
         hook.lineRenderer.SetWidth(10.0f,10.0f);
@@ -297,9 +297,8 @@ public class PlayerController : MonoBehaviour {
 
         // Velocity change = deltaTime * 40000 / mass. At 0.02 s that is 8 for a 100 mass player
         // and 1.6 for a 500 mass target.
-        float hookStrength_ = Hook.hookStrength_;
-        float force_a = hookStrength_ / mass_a;
-        float force_b = hookStrength_ / mass_b;
+        float force_a = Hook.hookStrength_ / mass_a;
+        float force_b = Hook.hookStrength_ / mass_b;
 
         float velocity_a_delta = Time.deltaTime * force_a;
         float velocity_b_delta = Time.deltaTime * force_b;

@@ -17,8 +17,7 @@ public class ThirdPersonFollowCamera : MonoBehaviour {
 	}
 
 	void Update () {
-        Vector3 u = Vector3.up;
-        Vector3 right = Vector3.Cross(u, myGameEntity.GetFacing() );
+        Vector3 right = Vector3.Cross(Vector3.up, myGameEntity.GetFacing() );
         Vector3 up = Vector3.Cross(myGameEntity.GetFacing(), right);
         transform.position = myGameEntity.transform.position - offset * myGameEntity.GetFacing();
         Quaternion q = Quaternion.LookRotation(myGameEntity.transform.position - transform.position);

@@ -8,6 +8,8 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+        public static Vector2 one => new Vector2(1, 1);
     }
 
     public struct Vector3

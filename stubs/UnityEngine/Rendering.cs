@@ -58,7 +58,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
-        public Vector2 GetTextureScale(string name) => scales.TryGetValue(name, out Vector2 scale) ? scale : new Vector2(1, 1);
+        public Vector2 GetTextureScale(string name) => scales.TryGetValue(name, out Vector2 scale) ? scale : Vector2.one;
 
         public void SetTextureScale(string name, Vector2 scale)
         {
