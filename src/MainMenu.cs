@@ -4,11 +4,6 @@ using UnityEngine.UI;
 
 public class MainMenu : MonoBehaviour {
 
-    public MainMenu()
-    {
-
-    }
-
     /// <summary>
     /// Loads a scene by name. The scene must be in the build settings.
     /// </summary>
